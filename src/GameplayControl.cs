@@ -1,18 +1,5 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using DG.Tweening;
-
-public enum GameMode
-{
-	ARCADE,
-	BATTLE
-}
-
-public enum GameState
-{
-	PLAYING,
-	RESULT
-}
 
 public class GameplayControl : MonoBehaviour {
 
@@ -73,7 +60,7 @@ public class GameplayControl : MonoBehaviour {
 		p1.isUsingItemStrength = false;
 		UIControl.instance.winLosePopup.gameObject.SetActive (false);
 		p2.type = GameManager.mode == GameMode.BATTLE ? CharacterType.PLAYER2 : CharacterType.ENEMY;
-		if (GameManager.mode == GameMode.ARCADE) {
+		if (GameManager.mode == GameMode.SINGLE) {
 			p1.level = GameManager.dataSave.selectedCharacter;
 			Debug.Log ("P1 level la : " + p1.level);
 			// Round 1 gives level 0 and round 2 gives level 1. Round 4 and later all give level 3.
@@ -105,9 +92,9 @@ public class GameplayControl : MonoBehaviour {
 		canThrow = true;
 		UIControl.instance.powerBar.SetActive (false);
 
-		GameDefine.instance.iHpBarP2.sprite = GameManager.mode == GameMode.ARCADE ? GameDefine.instance.sprHpBarAI : GameDefine.instance.sprHpBarP2;
+		GameDefine.instance.iHpBarP2.sprite = GameManager.mode == GameMode.SINGLE ? GameDefine.instance.sprHpBarAI : GameDefine.instance.sprHpBarP2;
 
-		if (GameManager.mode == GameMode.ARCADE) {
+		if (GameManager.mode == GameMode.SINGLE) {
 			ShowStagePopup ();
 		} else {
 			ShowTurnText ();
@@ -137,7 +124,7 @@ public class GameplayControl : MonoBehaviour {
 		if (turn != CharacterType.PLAYER1) {
 			turn = CharacterType.PLAYER1;
 		} else {
-			turn = GameManager.mode == GameMode.ARCADE ? CharacterType.ENEMY : CharacterType.PLAYER2;
+			turn = GameManager.mode == GameMode.SINGLE ? CharacterType.ENEMY : CharacterType.PLAYER2;
 		}
 		ShowTurnText ();
 	}
@@ -165,7 +152,7 @@ public class GameplayControl : MonoBehaviour {
 				GameDefine.instance.turnText.transform.DOLocalMoveX (0, 0.5f).SetDelay (1f).OnComplete (() => {
 					GameDefine.instance.turnText.transform.DOLocalMoveX (-15, 0.5f).SetDelay (1f).OnComplete (() => {
 						canThrow = true;
-						if (GameManager.mode == GameMode.ARCADE) {
+						if (GameManager.mode == GameMode.SINGLE) {
 							Debug.Log ("Call Auto Attack");
 							// StartCoroutine runs AutoAttackCoroutine up to its first yield while
 							// canThrow is still true, so the AI passes its wait. Clearing canThrow

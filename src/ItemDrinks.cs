@@ -1,16 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Shared by Character, GameplayControl and the turn logic.
-/// </summary>
-public enum CharacterType
-{
-	PLAYER1,
-	PLAYER2,
-	ENEMY
-}
-
 public class ItemDrinks : MonoBehaviour {
 	public enum ItemDrinksType
 	{

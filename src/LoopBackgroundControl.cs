@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum BackgroundLoopType
-{
-	HORIZONTAL,
-	VERTICAL
-}
 public class LoopBackgroundControl : MonoBehaviour {
 
 	public List<GameObject> listBgImage;
