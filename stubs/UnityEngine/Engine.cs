@@ -94,6 +94,8 @@ namespace UnityEngine {
 			live = Engine.loaded;
 		}
 
+		public static GameObject Find (string name) => Engine.objects.FirstOrDefault (g => g.live && g.name == name);
+
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive (bool value) {
