@@ -79,10 +79,10 @@ public class GameplayControl : MonoBehaviour {
 		} else {
 			UIControl.instance.tItemStrengthValue.transform.parent.gameObject.SetActive (false);
 			UIControl.instance.tItemHpValue.transform.parent.gameObject.SetActive (false);
-			p1.hp = 10;
-			p2.hp = 10;
 			p1.hpMax = 10;
 			p2.hpMax = 10;
+			p1.hp = 10;
+			p2.hp = 10;
 
 			p1.level = 1;
 			p2.level = 1;
@@ -145,7 +145,7 @@ public class GameplayControl : MonoBehaviour {
 					});
 				});
 			} else {
-				GameDefine.instance.turnText.sprite = GameDefine.instance.sprTurnP2;
+				GameDefine.instance.turnText.sprite = turn == CharacterType.ENEMY ? GameDefine.instance.sprTurnEnemy : GameDefine.instance.sprTurnP2;
 
 				GameDefine.instance.turnText.transform.localPosition = new Vector3 (15, GameDefine.instance.turnText.transform.position.y, 0);
 

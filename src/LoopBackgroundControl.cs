@@ -81,8 +81,8 @@ public class LoopBackgroundControl : MonoBehaviour {
 				maxValue = listBgImage [i].transform.position.y;
 		}
 
-		// The step is a fixed 12 units, not imageSize.y.
-		maxValue += 12;
+		// The step is one image height, as GetMinX steps one width.
+		maxValue += imageSize.y;
 
 		return maxValue;
 	}

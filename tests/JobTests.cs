@@ -158,6 +158,7 @@ public class JobTests {
 		Assert.True (Shown ("StagePopup") && GameDefine.instance.iStageNum.sprite.name == "Stage1");
 		Throw (CharacterType.PLAYER1);
 		Assert.Equal (1, Play.p2.hp);
+		Assert.Equal ("TurnEnemy", GameDefine.instance.turnText.sprite.name);
 		Throw (CharacterType.PLAYER1, 0.5f);
 		Assert.Equal ("AC_CEMPLUNG", AudioManager.instance.AS_SOUND.clip.name);
 		Assert.True (Play.p1.hp == 19 && Play.p2.hp == 1);
@@ -194,15 +195,18 @@ public class JobTests {
 	[Fact]
 	public void BattleIsTwoPlayersTakingTurnsWithoutCoins ()
 	{
-		Do ("click Play", "click Battle", "wait 1");
+		WinSingleMatch ();
+		Do ("click ResultMenu", "wait 1", "click Play", "click Battle", "wait 1");
 		Assert.True (Play.p1.hp == 10 && Play.p2.hp == 10 && Play.p2.type == CharacterType.PLAYER2 && !Shown ("ItemHp"));
+		Assert.True (UIControl.instance.iHpBar1.fillAmount == 1 && UIControl.instance.iHpBar2.fillAmount == 1);
 		while (!Shown ("ResultPopup")) {
 			Throw (CharacterType.PLAYER1, 0.5f);
+			Assert.Equal ("TurnP2", GameDefine.instance.turnText.sprite.name);
 			Throw (CharacterType.PLAYER2);
 		}
 		Assert.Equal ("P2Win", UIControl.instance.winLosePopup.iTitle.sprite.name);
 		Do ("wait 2");
-		Assert.True (Data.coin == 0 && !Shown ("ResultCoinPanel"));
+		Assert.True (Data.coin == 10 && !Shown ("ResultCoinPanel"));
 	}
 
 	[Fact]
@@ -243,6 +247,15 @@ public class JobTests {
 		Assert.True (xs [2] < 5.625f * 1.5f, string.Join (", ", xs));
 		Assert.Equal (5.625f, xs [1] - xs [0], 2);
 		Assert.Equal (5.625f, xs [2] - xs [1], 2);
+		sea.loopType = BackgroundLoopType.VERTICAL;
+		sea.moveSpeed = -2;
+		for (int i = 0; i < 3; i++)
+			sea.listBgImage [i].transform.position = new Vector3 (0, 10 * i - 10);
+		Do ("wait 5");
+		float[] ys = sea.listBgImage.Select (g => g.transform.position.y).OrderBy (y => y).ToArray ();
+		Assert.True (ys [0] > -15, string.Join (", ", ys));
+		Assert.Equal (10, ys [1] - ys [0], 2);
+		Assert.Equal (10, ys [2] - ys [1], 2);
 	}
 
 	[Fact]

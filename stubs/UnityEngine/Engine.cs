@@ -204,8 +204,9 @@ namespace UnityEngine {
 			foreach (var r in routines.ToArray ())
 				if (routines.Contains (r) && r.frame < frame && Time.time >= r.wake && !r.Next ())
 					routines.Remove (r);
+			// As in Unity, a call that falls due while its object is inactive is dropped.
 			foreach (var i in invokes.ToArray ())
-				if (Time.time >= i.due && invokes.Remove (i) && !i.b.gameObject.destroyed)
+				if (Time.time >= i.due && invokes.Remove (i) && i.b.gameObject.live)
 					i.b.Send (i.method);
 			foreach (var b in Live ())
 				b.Send ("LateUpdate");
