@@ -62,9 +62,7 @@ public static class Program {
 				play.turn, play.canThrow, play.wind, play.p1.hp, play.p2.hp);
 		foreach (string shown in new[] { "SettingPopup", "ShopPopup", "Axe(Clone)", "HitEffect", "WaterSplash(Clone)", "ResultPopup" })
 			if (GameObject.Find (shown) != null)
-				status += "; " + shown;
-		if (UIControl.instance.winLosePopup.gameObject.activeInHierarchy)
-			status += " " + UIControl.instance.winLosePopup.iTitle.sprite.name;
+				status += "; " + shown + (shown == "ResultPopup" ? " " + UIControl.instance.winLosePopup.iTitle.sprite.name : "");
 		return status;
 	}
 }
