@@ -89,7 +89,7 @@ public class GameplayControl : MonoBehaviour {
 		}
 		wind = Random.Range (windMin, windMax);
 		turn = CharacterType.PLAYER1;
-		canThrow = true;
+		canThrow = false;
 		UIControl.instance.powerBar.SetActive (false);
 
 		GameDefine.instance.iHpBarP2.sprite = GameManager.mode == GameMode.SINGLE ? GameDefine.instance.sprHpBarAI : GameDefine.instance.sprHpBarP2;
@@ -107,8 +107,8 @@ public class GameplayControl : MonoBehaviour {
 	{
 		GameDefine.instance.stagePopup.transform.position = new Vector3 (0, 10, 0);
 		GameDefine.instance.stagePopup.SetActive (true);
-		// sprStage needs a sprite for every round reached.
-		GameDefine.instance.iStageNum.sprite = GameDefine.instance.sprStage [GameManager.round - 1];
+		// Rounds past the last stage sprite show the last one.
+		GameDefine.instance.iStageNum.sprite = GameDefine.instance.sprStage [Mathf.Clamp (GameManager.round, 1, GameDefine.instance.sprStage.Count) - 1];
 
 		GameDefine.instance.stagePopup.transform.DOMoveY (0, 0.8f).OnComplete (() => {
 			GameDefine.instance.stagePopup.transform.DOMoveY (10, 0.4f).SetDelay(1).OnComplete (() => {

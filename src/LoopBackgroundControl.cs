@@ -75,7 +75,7 @@ public class LoopBackgroundControl : MonoBehaviour {
 
 	float GetMaxY()
 	{
-		float maxValue = 0;
+		float maxValue = float.MinValue;
 		for (int i = 0; i < listBgImage.Count; i++) {
 			if (listBgImage [i].transform.position.y > maxValue)
 				maxValue = listBgImage [i].transform.position.y;

@@ -69,6 +69,7 @@ public class WinLosePopupControl : MonoBehaviour {
 
     public void bMenuClick() {
         if (canClose) {
+            canClose = false;
             GameManager.state = GameState.MENU;
             // Returning to the menu always restarts from round 1.
             GameManager.round = 1;
@@ -78,6 +79,7 @@ public class WinLosePopupControl : MonoBehaviour {
 
     public void bNextClick() {
         if (canClose) {
+            canClose = false;
             // Only a single-player win advances the round. Any loss and any battle result reset it
             // to 1.
             if (GameManager.mode == GameMode.SINGLE && winner == CharacterType.PLAYER1) {

@@ -155,7 +155,7 @@ public class JobTests {
 	{
 		GameDefine.instance.listCharacterModule_2 [0].AIExactPercentage = 100;
 		Do ("click Play", "click Single", "wait 1");
-		Assert.True (Shown ("StagePopup") && GameDefine.instance.iStageNum.sprite.name == "Stage1");
+		Assert.True (Shown ("StagePopup") && GameDefine.instance.iStageNum.sprite.name == "Stage1" && !Play.canThrow);
 		Throw (CharacterType.PLAYER1);
 		Assert.Equal (1, Play.p2.hp);
 		Assert.Equal ("TurnEnemy", GameDefine.instance.turnText.sprite.name);
@@ -190,6 +190,10 @@ public class JobTests {
 		WinSingleMatch ();
 		Do ("click ResultMenu", "wait 1");
 		Assert.True (GameManager.round == 1 && WindowManager.GetOpeningWindow () == GameWindow.GW_MENU);
+		WinSingleMatch ();
+		GameManager.round = 9;
+		Do ("click ResultNext", "wait 1");
+		Assert.True (GameManager.round == 10 && GameDefine.instance.iStageNum.sprite.name == "Stage9");
 	}
 
 	[Fact]
