@@ -159,16 +159,16 @@ public class Character : MonoBehaviour {
 		int dir = type == CharacterType.PLAYER1 ? 1 : -1;
 		// With wind 2, the target is -13.25 and the charge aims for 13.25.
 		float exactPower = -11.25f - GameplayControl.instance.wind;
-		float _power = Random.Range (exactPower - range, exactPower + range);
-		Debug.Log ("Ex Power la : " + _power);
+		float targetPower = Random.Range (exactPower - range, exactPower + range);
+		Debug.Log ("Ex Power la : " + targetPower);
 		// This keeps the target below 19. The power setter ignores values at or above 19, so
 		// without the clamp the charge loop below would never end.
-		_power = Mathf.Clamp (_power, -powerMax + 0.2f, powerMax - 0.2f);
+		targetPower = Mathf.Clamp (targetPower, -powerMax + 0.2f, powerMax - 0.2f);
 
 		state = CharacterState.PREPARE;
 		power = 0;
 		// Charging adds 0.1 per frame, so a 13.25 target takes about 133 frames.
-		while (power < Mathf.Abs(_power)) {
+		while (power < Mathf.Abs(targetPower)) {
 			power += 0.1f;
 			yield return null;
 		}

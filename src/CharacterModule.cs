@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class CharacterModule {
 	/// <summary>
-	/// HP is used as p2's max hp in arcade mode.
+	/// HP is used as p2's max hp in single mode.
 	/// </summary>
 	public int HP;
 	public Sprite sprIdle;

@@ -9,7 +9,7 @@ using System;
 [Serializable]
 public class ItemCharacter : MonoBehaviour
 {
-    #region Varialvle
+    #region Variables
     private bool _isLocked; // Biến riêng tư
 
     // Thuộc tính

@@ -19,10 +19,10 @@ public class LoopBackgroundControl : MonoBehaviour {
 		} catch {
 			// Pixels per unit. A height of 1920 px with orthographic size 5 gives 192, so a width
 			// of 1080 px is 5.625 units.
-			float f = Camera.main.pixelHeight / (Camera.main.orthographicSize * 2);
+			float pixelsPerUnit = Camera.main.pixelHeight / (Camera.main.orthographicSize * 2);
 			float w, h;
-			w = Camera.main.pixelWidth / f;
-			h = Camera.main.pixelHeight / f;
+			w = Camera.main.pixelWidth / pixelsPerUnit;
+			h = Camera.main.pixelHeight / pixelsPerUnit;
 			imageSize = new Vector3 (w, h, 0);
 		}
 	}
