@@ -156,7 +156,6 @@ public class Character : MonoBehaviour {
 		// exact throw.
 		float range = GameDefine.instance.listCharacterModule_2 [level].AIExactPercentage;
 		range = ((100f - range) / 100f) * 5f;
-		int dir = type == CharacterType.PLAYER1 ? 1 : -1;
 		// With wind 2, the target is -13.25 and the charge aims for 13.25.
 		float exactPower = -11.25f - GameplayControl.instance.wind;
 		float targetPower = Random.Range (exactPower - range, exactPower + range);
@@ -212,8 +211,7 @@ public class Character : MonoBehaviour {
 		AudioManager.instance.PlaySound (AudioClipType.AC_HURT);
 		int dir = (type == CharacterType.PLAYER1 ? 1 : -1);
 		GameObject axe = GameObject.Instantiate(GameDefine.instance.axePrefap, transform.position + new Vector3(-1 * dir, 2), Quaternion.Euler (0, 0, 0));
-		Axe inforAxe = axe.GetComponent<Axe> ();
-		inforAxe.mainChar = this;
+		axe.GetComponent<Axe> ().mainChar = this;
 		// Wind adds to x and, signed by dir, to y. Power 10 with wind 2 gives (12, 12) for P1 and
 		// (-8, 8) for the other side.
 		axe.GetComponent<Rigidbody2D>().velocity = new Vector2(dir * power + GameplayControl.instance.wind, power + GameplayControl.instance.wind * dir);

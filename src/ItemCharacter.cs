@@ -20,7 +20,7 @@ public class ItemCharacter : MonoBehaviour
         set
         {
             _isLocked = value;
-            if (value == true)
+            if (value)
             {
                 iLock.gameObject.SetActive(true);
             }

@@ -51,15 +51,13 @@ public class WinLosePopupControl : MonoBehaviour {
                 // The reward scales with the round. Winning round 3 gives 30 coins.
                 coinAdd = GameManager.round * 10;
                 tCoinAdd.text = "+" + coinAdd;
-                int temp = GameManager.dataSave.coin;
-                int cotempAdd = coinAdd;
                 // Both tweens wait 1 s and then run 0.5 s. The total counts up while the "+N"
                 // label counts down to zero. Data is saved when the count-up ends.
-                DOTween.To(() => GameManager.dataSave.coin, x => { GameManager.dataSave.coin = x; tCoin.text = x.ToString(); }, temp + coinAdd, 0.5f).SetDelay(1).OnComplete(() =>
+                DOTween.To(() => GameManager.dataSave.coin, x => { GameManager.dataSave.coin = x; tCoin.text = x.ToString(); }, GameManager.dataSave.coin + coinAdd, 0.5f).SetDelay(1).OnComplete(() =>
                 {
                     GameManager.SaveData();
                 });
-                DOTween.To(() => cotempAdd, x => { coinAdd = x; tCoinAdd.text = "+" + x; }, 0, 0.5f).SetDelay(1).OnComplete(() => canClose = true);
+                DOTween.To(() => coinAdd, x => { coinAdd = x; tCoinAdd.text = "+" + x; }, 0, 0.5f).SetDelay(1).OnComplete(() => canClose = true);
             }
             else {
                 canClose = true;
