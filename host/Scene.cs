@@ -91,7 +91,7 @@ public static class Scene {
 
 		Make ("Main Camera", null).AddComponent<Camera> ().transform.position = new Vector3 (0, 0, -10);
 		define.fadeImage = Add<Image> ("Fade", null);
-		define.fadeImage.color = new Color (0, 0, 0, 1);
+		define.fadeImage.color = Color.black;
 
 		var menuWindow = Make ("Menu", null, active: false);
 		var menu = menuWindow.AddComponent<MenuControl> ();

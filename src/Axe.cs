@@ -28,7 +28,7 @@ public class Axe : MonoBehaviour {
 
 		// Landing in the water also ends the throw, with a splash that lasts 0.7 s.
 		if (col.tag == "Floor") {
-			GameObject effect = GameObject.Instantiate (GameDefine.instance.waterSplash, transform.position, Quaternion.Euler (0, 0, 0));
+			GameObject effect = GameObject.Instantiate (GameDefine.instance.waterSplash, transform.position, Quaternion.identity);
 			Destroy (effect, 0.7f);
 			Destroy (gameObject);
 

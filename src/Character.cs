@@ -210,7 +210,7 @@ public class Character : MonoBehaviour {
 		
 		AudioManager.instance.PlaySound (AudioClipType.AC_HURT);
 		int dir = (type == CharacterType.PLAYER1 ? 1 : -1);
-		GameObject axe = GameObject.Instantiate(GameDefine.instance.axePrefap, transform.position + new Vector3(-1 * dir, 2), Quaternion.Euler (0, 0, 0));
+		GameObject axe = GameObject.Instantiate(GameDefine.instance.axePrefap, transform.position + new Vector3(-1 * dir, 2), Quaternion.identity);
 		axe.GetComponent<Axe> ().mainChar = this;
 		// Wind adds to x and, signed by dir, to y. Power 10 with wind 2 gives (12, 12) for P1 and
 		// (-8, 8) for the other side.
@@ -278,6 +278,6 @@ public class Character : MonoBehaviour {
 			yield return new WaitForSeconds (0.1f);
 
 		}
-		render.color = new Color (1, 1, 1, 1);
+		render.color = Color.white;
 	}
 }

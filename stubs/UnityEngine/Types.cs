@@ -23,12 +23,14 @@ namespace UnityEngine {
 	}
 
 	public struct Quaternion {
-		public static Quaternion Euler (float x, float y, float z) => new Quaternion ();
+		public static Quaternion identity => new Quaternion ();
 	}
 
 	public struct Color {
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static Color white => new Color (1, 1, 1);
+		public static Color black => new Color (0, 0, 0);
 	}
 
 	public struct Bounds {
